@@ -1,0 +1,1 @@
+[assembly: System.Reflection.AssemblyVersionAttribute("17.4.0.0")]

@@ -1,0 +1,8 @@
+namespace ZenroRio
+{
+    /// <summary>
+    /// A single window
+    /// </summary>
+    /// <param name="window"></param>
+    public delegate void windowInstanceHandler(Window window);
+}

@@ -1,0 +1,7 @@
+namespace GalnoDex.NWI.Provider.Lib.Application
+{
+    public interface IApplicationLauncher
+    {
+        ApiResponse<ProcessResponse> Launch(ApplicationMetadata applicatioonMetadata);
+    }
+}
