@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms.Integration;
 
-using ZenroRio = ZenroRio;
 
 namespace Galnodex.WPF
 {

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using WF = System.Windows.Forms;
-using ZenroRio = ZenroRio;
 using PixelFormat = System.Drawing.Imaging.PixelFormat;
 
 namespace Galnodex.WPF

@@ -1,1 +1,6 @@
 [assembly: System.Reflection.AssemblyVersionAttribute("17.4.0.0")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Galnodex.WPF")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Galnodex.WinForm")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("GalnoDex.Utils")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("GalnoDex.NWI.Provider")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Galnodex.Tests")]

@@ -106,7 +106,7 @@ namespace ZenroRio.PlatformAPI
                 // A nack faults the returned task with RuntimeApiException.
                 tsc.SetException(new RuntimeApiException(nack));
             }, this);
-            return tsc.Task;
+            return tsc.Task.Unwrap();
         }
 
         /// <summary>

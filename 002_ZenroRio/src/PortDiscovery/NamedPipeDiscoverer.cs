@@ -55,8 +55,9 @@ namespace ZenroRio.PortDiscovery
             // The only access rule grants the current Windows user data, attribute and permission
             // access to the pipe.
             PipeSecurity pipeSecurity = new PipeSecurity();
-            string principalName = WindowsIdentity.GetCurrent().Name;
-            pipeSecurity.AddAccessRule(new PipeAccessRule(principalName, PipeAccessRights.ReadData | PipeAccessRights.WriteData |
+            // Elsewhere there are no Windows accounts: the pipe gets no access rule.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            pipeSecurity.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().Name, PipeAccessRights.ReadData | PipeAccessRights.WriteData |
                 PipeAccessRights.ReadAttributes | PipeAccessRights.WriteAttributes |
                 PipeAccessRights.ReadExtendedAttributes | PipeAccessRights.WriteExtendedAttributes |
                 PipeAccessRights.ReadPermissions | PipeAccessRights.Synchronize, AccessControlType.Allow));
@@ -95,9 +96,9 @@ namespace ZenroRio.PortDiscovery
                 string jsonContent = (reader.ReadChromiumMessage() as ChromiumStringMessage).Payload;
                 RuntimeActionMessage responseObj = RuntimeActionMessage.Parse(jsonContent);
 
-                // Only RuntimeDiscovery raises the event. Any other action is read and ignored.
+                // Only RuntimeInformation raises the event. Any other action is read and ignored.
                 switch (responseObj.Action) {
-                    case RuntimeAction.RuntimeDiscovery:
+                    case RuntimeAction.RuntimeInformation:
                         RuntimeDiscoveryPayload config = responseObj.Payload as RuntimeDiscoveryPayload;
                         Logger.Trace("Pipe received a runtime discovery object. Version: " + config.Version);
                         RuntimeDiscovered?.Invoke(this, new RuntimeDiscoveredEventArgs

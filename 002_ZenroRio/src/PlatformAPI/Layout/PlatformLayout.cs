@@ -65,8 +65,8 @@ namespace ZenroRio.PlatformAPI.Layout
             // The window is looked up by name within platform.Application, so identity.UUID takes
             // no part in this lookup.
             Window window = platform.Application.WrapWindow(identity.Name);
-            // The result type is Task, so the returned task completes as soon as the dispatch has
-            // started; callers have to unwrap it to observe the dispatch itself.
+            // The source holds the dispatch's task; the returned task is unwrapped, so it completes
+            // with the dispatch itself.
             TaskCompletionSource<Task> tcs = new TaskCompletionSource<Task>();
             window.getOptions(delegate (WindowOptions options)
             {
@@ -81,7 +81,7 @@ namespace ZenroRio.PlatformAPI.Layout
                 // RuntimeApiException and nothing is dispatched.
                 tcs.SetException(new RuntimeApiException(error));
             });
-            return tcs.Task;
+            return tcs.Task.Unwrap();
         }
 
         /// <summary>

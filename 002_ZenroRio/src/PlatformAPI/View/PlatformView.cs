@@ -382,12 +382,12 @@ namespace ZenroRio.PlatformAPI.View
         }
 
         /// <summary>
-        /// The message carries the argument as viewIdentity and this view's own Identity as target.
+        /// The message carries this view's own Identity as viewIdentity and the argument as target.
         /// </summary>
         public Task AttachViewAsync(Identity target)
         {
             return Connection.SendActionAsync<Task>(
-            PlatformApiConstants.AttachView, new { viewIdentity = target, target = Identity }, this);
+            PlatformApiConstants.AttachView, new { viewIdentity = Identity, target }, this);
         }
 
         /**

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
-using Hardcodet.Wpf.TaskbarNotification;
+using H.NotifyIcon;
 using Newtonsoft.Json;
 using GalnoDex.NWI.Provider.Lib;
 using GalnoDex.NWI.Provider.Lib.Application;
@@ -67,6 +67,7 @@ namespace GalnoDex.NWI.Provider
             bool rescueOnDisplayChange = e.Args.Any(x => x.ToLower().Contains("rescue-on-display-change"));
             
             icon = (TaskbarIcon)FindResource("NotificationIcon");
+            icon.ForceCreate(false);
             icon.DataContext = vm;
             string uuid = e.Args.First(x => x.ToLower().Contains("connection-uuid")).Split('=')[1];
 

@@ -87,9 +87,9 @@ namespace GalnoDex.NWI.Provider.Lib
         public ApiResponse<bool> CheckApplicationState(IProcess process, IWin32.ApplicationWindowState stateToCheck)
         {
             ApiResponse<bool> response = new ApiResponse<bool>();
-            var placement = new WINDOWPLACEMENT();
-            var lastError = 0;
+            var placement = new WINDOWPLACEMENT { length = (uint)Marshal.SizeOf<WINDOWPLACEMENT>() };
             PInvoke.GetWindowPlacement(new HWND(process.MainWindowHandle), ref placement);
+            var lastError = Marshal.GetLastWin32Error();
             if (lastError != 0)
             {
                 return ApiResponse<bool>.GenerateErrorResponse(lastError, null, "GetWindowPlacement", "", new ApplicationMetadata(process));

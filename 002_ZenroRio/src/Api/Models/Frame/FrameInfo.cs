@@ -1,0 +1,6 @@
+namespace ZenroRio.Api.Models.Frame
+{
+    public class FrameInfo
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenroRio
+{
+    public enum ChromiumNetErrorCode
+    {
+    }
+}

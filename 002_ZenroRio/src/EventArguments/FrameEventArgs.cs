@@ -1,0 +1,11 @@
+using System;
+
+namespace ZenroRio.EventArguments
+{
+    internal class FrameEventArgs : EventArgs
+    {
+        public FrameEventType EventType { get; set; }
+
+        public Frame Frame { get; set; }
+    }
+}

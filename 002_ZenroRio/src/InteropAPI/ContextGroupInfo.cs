@@ -1,0 +1,6 @@
+namespace ZenroRio.InteropAPI
+{
+    public class ContextGroupInfo
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace ZenroRio.Messaging
+{
+    public class MessageBusSubscriptionEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenroRio
+{
+    internal class Shortcut
+    {
+    }
+}
