@@ -77,17 +77,17 @@ namespace ZenroRio
         internal async Task<IEnumerable<Window>> GetChildWindowsAsync()
         {
             var identities = await Runtime.DesktopConnectionInternal.SendActionAsync<List<Identity>>("get-child-windows", new { uuid = Uuid }, this).ConfigureAwait(false);
-            return identities.Select(identity => new Window(identity.UUID, identity.Name, Runtime)).ToList();
+            return identities.Select(identity => Runtime.GetWindow(identity.UUID, identity.Name)).ToList();
         }
 
         internal Window WrapWindow(string name)
         {
-            return new Window(Uuid, name, Runtime);
+            return Runtime.GetWindow(Uuid, name);
         }
 
         internal PlatformView WrapView(string name)
         {
-            return new PlatformView(Runtime, new Identity { UUID = Uuid, Name = name });
+            return Runtime.GetView(Uuid, name);
         }
     }
 }

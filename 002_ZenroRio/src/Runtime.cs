@@ -158,6 +158,11 @@ namespace ZenroRio
             {
                 return GetApplication(uuid);
             }
+            return GetWindow(uuid, name);
+        }
+
+        internal Window GetWindow(string uuid, string name)
+        {
             return GetOrAdd(_windows, Tuple.Create(uuid, name), () => new Window(uuid, name, this));
         }
 

@@ -29,15 +29,12 @@ namespace ZenroRio
         /// <summary>
         /// Creates the platform application (a platform controller) from its options; Start runs it.
         /// </summary>
-        internal Task<Application> CreatePlatformAsync(PlatformOptions options)
+        internal async Task<Application> CreatePlatformAsync(PlatformOptions options)
         {
-            var tcs = new TaskCompletionSource<Application>();
             var json = options.getJsonCopy();
             json["isPlatformController"] = true;
-            DesktopConnectionInternal.sendAction("create-application", json,
-                ack => tcs.SetResult(WrapApplication(options.UUID)),
-                nak => tcs.SetException(new RuntimeApiException(nak)), this);
-            return tcs.Task;
+            await DesktopConnectionInternal.SendActionAsync<Task>("create-application", json, this).ConfigureAwait(false);
+            return WrapApplication(options.UUID);
         }
 
         /// <summary>

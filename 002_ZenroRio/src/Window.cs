@@ -71,7 +71,7 @@ namespace ZenroRio
         internal async Task<IEnumerable<PlatformView>> GetViewsAsync()
         {
             var identities = await Connection.SendActionAsync<List<Identity>>("get-window-views", IdentityPayload, this).ConfigureAwait(false);
-            return identities.Select(identity => new PlatformView(Runtime, identity)).ToList();
+            return identities.Select(identity => Runtime.GetView(identity.UUID, identity.Name)).ToList();
         }
 
         internal void getOptions(windowOptionsHandler callback, AckCallback errorCallback)
