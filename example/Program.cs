@@ -40,7 +40,10 @@ namespace Example
             var runtime = Runtime.GetRuntimeInstance(new RuntimeOptions { Version = "example", UUID = "example-" + Guid.NewGuid(), LauncherPath = launcherPath });
             var connected = new TaskCompletionSource<bool>();
             runtime.Connect(() => connected.SetResult(true));
-            await connected.Task;
+            if (await Task.WhenAny(connected.Task, Task.Delay(TimeSpan.FromSeconds(30))) != connected.Task)
+            {
+                throw new TimeoutException("No runtime connected within 30 seconds.");
+            }
             Console.WriteLine("connected: " + runtime.IsConnected);
 
             var manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "platform.json");

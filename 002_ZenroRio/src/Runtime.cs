@@ -30,12 +30,14 @@ namespace ZenroRio
         private readonly Dictionary<Tuple<string, string>, Window> _windows = new Dictionary<Tuple<string, string>, Window>();
         private readonly Dictionary<Tuple<string, string>, PlatformView> _views = new Dictionary<Tuple<string, string>, PlatformView>();
         private readonly Dictionary<string, ExternalApplication> _externalApplications = new Dictionary<string, ExternalApplication>();
+        private readonly object _connectLock = new object();
         private SnapshotSource _snapshotSource;
+        private bool _connecting;
+        private Action _onConnected;
 
         private Runtime(RuntimeOptions options, string id)
         {
             _options = options;
-            Id = id;
             DesktopConnectionInternal = new DesktopConnectionInternal(id);
             DesktopConnectionInternal.Disconnected += (sender, e) => Disconnected?.Invoke(this, EventArgs.Empty);
         }
@@ -63,8 +65,6 @@ namespace ZenroRio
                 return Instances[runtimeId];
             }
         }
-
-        internal string Id { get; }
 
         internal DesktopConnectionInternal DesktopConnectionInternal { get; }
 
@@ -94,9 +94,31 @@ namespace ZenroRio
         /// <summary>
         /// Starts the runtime through the launcher, discovers it and connects; when the runtime
         /// has accepted this runtime's uuid, raises Connected and calls <paramref name="onConnected"/>.
+        /// A runtime already connected or connecting starts nothing new: it calls back at once, or
+        /// once the connect under way is done.
         /// </summary>
         public void Connect(Action onConnected)
         {
+            bool connected;
+            lock (_connectLock)
+            {
+                connected = IsConnected;
+                if (!connected)
+                {
+                    _onConnected += onConnected;
+                    if (_connecting)
+                    {
+                        return;
+                    }
+                    _connecting = true;
+                }
+            }
+            if (connected)
+            {
+                onConnected?.Invoke();
+                return;
+            }
+
             PortDiscoveryMode mode = _options.PortDiscoveryMode == PortDiscoveryMode.None ? PortDiscoveryMode.Default : _options.PortDiscoveryMode;
             var discoverers = new List<IPortDiscoverer>();
             // The window class discoverer needs user32.
@@ -127,10 +149,12 @@ namespace ZenroRio
                 catch (Exception ex)
                 {
                     Logger.Info("Connecting to the runtime failed: " + ex.Message);
+                    EndConnecting();
                     return;
                 }
+                var callbacks = EndConnecting();
                 Connected?.Invoke(this, EventArgs.Empty);
-                onConnected?.Invoke();
+                callbacks?.Invoke();
             };
             foreach (var discoverer in discoverers)
             {
@@ -141,7 +165,30 @@ namespace ZenroRio
             var manifest = new StartUpManifest { RuntimeManifest = new RuntimeManifest { Version = _options.Version, SecurityRealm = _options.SecurityRealm } };
             File.WriteAllText(manifestPath, JsonConvert.SerializeObject(manifest));
             string arguments = string.Join(" ", new[] { $"--config=\"{manifestPath}\"" }.Concat(discoverers.Select(d => d.RuntimeArguments)));
-            Process.Start(new ProcessStartInfo(_options.LauncherPath, arguments) { UseShellExecute = false })?.Dispose();
+            try
+            {
+                Process.Start(new ProcessStartInfo(_options.LauncherPath, arguments) { UseShellExecute = false })?.Dispose();
+            }
+            catch
+            {
+                // Nothing started: a later Connect starts anew.
+                EndConnecting();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Ends the connect under way and hands over the callbacks that waited for it.
+        /// </summary>
+        private Action EndConnecting()
+        {
+            lock (_connectLock)
+            {
+                var callbacks = _onConnected;
+                _onConnected = null;
+                _connecting = false;
+                return callbacks;
+            }
         }
 
         internal EventMapper GetEventMapper(object sender, string topic, string uuid, string name)
@@ -190,22 +237,7 @@ namespace ZenroRio
         {
             lock (_applications)
             {
-                if (entity is ExternalApplication)
-                {
-                    _externalApplications.Remove(entity.Uuid);
-                }
-                else if (entity is Application)
-                {
-                    _applications.Remove(entity.Uuid);
-                }
-                else if (entity is Window)
-                {
-                    _windows.Remove(Tuple.Create(entity.Uuid, entity.Name));
-                }
-                else if (entity is PlatformView)
-                {
-                    _views.Remove(Tuple.Create(entity.Uuid, entity.Name));
-                }
+                _externalApplications.Remove(entity.Uuid);
             }
         }
 

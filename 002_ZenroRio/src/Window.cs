@@ -110,15 +110,5 @@ namespace ZenroRio
             payload["force"] = force;
             return Connection.SendActionAsync<Task>("close-window", payload, this);
         }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Window other && other.Uuid == Uuid && other.Name == Name;
-        }
-
-        public override int GetHashCode()
-        {
-            return (Uuid + "/" + Name).GetHashCode();
-        }
     }
 }

@@ -28,8 +28,6 @@ namespace RuntimeStandIn
         public int Position = -1;
         public Engine Script; // the current page's script context; a new page gets a new one
         public int ZoomLevel { get; } // no action of the library sets a zoom: pages stay at level 0
-        public string FindTerm;
-        public bool DevToolsShown;
 
         public string Url => History[Position];
         public JObject Identity => Entities.IdentityOf(Uuid, Name);
@@ -43,12 +41,11 @@ namespace RuntimeStandIn
             Show();
         }
 
-        /// <summary>The current page is (re)loaded: its script context and search start anew.</summary>
+        /// <summary>The current page is (re)loaded: its script context starts anew.</summary>
         public void Show()
         {
             Options["url"] = Url;
             Script = null;
-            FindTerm = null;
         }
     }
 
@@ -61,7 +58,6 @@ namespace RuntimeStandIn
     class View : Contents
     {
         public Window Target;
-        public List<string> CustomWindowUrls;
     }
 
     /// <summary>
@@ -160,7 +156,6 @@ namespace RuntimeStandIn
                 app.Running = true;
                 OpenWindow(app, options, true);
             }
-            Emit(AppEvent(app, "started", null), true);
         }
 
         internal static void CloseApp(App app)

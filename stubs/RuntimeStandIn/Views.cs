@@ -28,37 +28,6 @@ namespace RuntimeStandIn
                 return Create(app.Uuid, options, window).Identity;
             });
             Entities.On("get-view-window", payload => ViewOf(payload).Target.Identity);
-            Entities.On("get-view-options", payload => (JObject)ViewOf(payload).Options.DeepClone());
-            Entities.On("update-view-options", payload =>
-            {
-                var view = ViewOf(payload);
-                var options = payload["options"] as JObject ?? throw new StandInException("update-view-options needs options");
-                var diff = new JObject();
-                foreach (var property in options.Properties())
-                {
-                    var old = view.Options[property.Name] ?? JValue.CreateNull();
-                    if (JToken.DeepEquals(old, property.Value))
-                        continue;
-                    diff[property.Name] = new JObject { ["oldVal"] = old.DeepClone(), ["newVal"] = property.Value.DeepClone() };
-                    view.Options[property.Name] = property.Value.DeepClone();
-                }
-                if (diff.Count > 0)
-                {
-                    var e = EventOf(view, "options-changed");
-                    e["diff"] = diff;
-                    e["invalidOptions"] = new JArray();
-                    e["options"] = view.Options.DeepClone();
-                    Entities.Emit(e, false);
-                }
-                return null;
-            });
-            // The reply names the view that now handles windows opened at those urls.
-            Entities.On("set-custom-window-handler", payload =>
-            {
-                var view = ViewOf(payload);
-                view.CustomWindowUrls = payload["urls"]?.ToObject<List<string>>() ?? new List<string>();
-                return view.Name;
-            });
         }
 
         internal static View ViewOf(JToken identity)

@@ -58,24 +58,22 @@ namespace RuntimeStandIn
             Entities.On("get-printers", payload =>
             {
                 ContentsOf(payload);
-                return new JObject { ["name"] = Printer, ["displayName"] = Printer, ["description"] = "The stand-in's only printer", ["status"] = 0, ["isDefault"] = true };
+                return new JObject { ["name"] = Printer, ["description"] = "The stand-in's only printer" };
             });
             Entities.On("find-in-page", payload =>
             {
-                var contents = ContentsOf(payload);
+                ContentsOf(payload);
                 var term = (string)payload["searchTerm"];
                 if (string.IsNullOrEmpty(term))
                     throw new StandInException("find-in-page needs a searchTerm");
-                contents.FindTerm = term;
                 return ++findRequests;
             });
             Entities.On("stop-find-in-page", payload =>
             {
-                var contents = ContentsOf(payload);
+                ContentsOf(payload);
                 var action = (string)payload["action"];
                 if (!StopFindActions.Contains(action))
                     throw new StandInException($"stop-find-in-page action must be one of {string.Join(", ", StopFindActions)}, not {action}");
-                contents.FindTerm = null;
                 return null;
             });
             Entities.On("focus-window", payload =>
@@ -86,7 +84,7 @@ namespace RuntimeStandIn
             });
             Entities.On("show-developer-tools", payload =>
             {
-                ContentsOf(payload).DevToolsShown = true;
+                ContentsOf(payload);
                 return null;
             });
         }

@@ -50,6 +50,8 @@ namespace Galnodex.Tests
             var window = application.WrapWindow(uuid);
             var rejected = new TaskCompletionSource<WindowNavigationRejectedEventArgs>();
             window.NavigationRejected += (s, e) => rejected.TrySetResult(e);
+            // The runtime takes subscriptions in the order they are sent: once this reply is in,
+            // the event's subscription is in force.
             await window.GetZoomLevelAsync();
 
             await Assert.ThrowsAsync<RuntimeApiException>(() => window.NavigateAsync("https://blocked.test/page"));

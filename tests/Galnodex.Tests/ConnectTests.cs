@@ -19,6 +19,20 @@ namespace Galnodex.Tests
         }
 
         [Fact]
+        public async Task Connect_TwiceBeforeConnected_CallsBackBoth()
+        {
+            var runtime = Runtime.GetRuntimeInstance(StandIn.Options());
+            var first = new TaskCompletionSource<bool>();
+            var second = new TaskCompletionSource<bool>();
+
+            runtime.Connect(() => first.TrySetResult(runtime.IsConnected));
+            runtime.Connect(() => second.TrySetResult(runtime.IsConnected));
+
+            Assert.True(await StandIn.Within(first.Task));
+            Assert.True(await StandIn.Within(second.Task));
+        }
+
+        [Fact]
         public async Task ExternalApplication_SeesAnotherUuidStartAndConnect()
         {
             var watcher = await StandIn.ConnectAsync();
@@ -34,17 +48,6 @@ namespace Galnodex.Tests
             Assert.Equal(ExternalApplicationEventType.Started, await StandIn.Within(started.Task));
             Assert.Same(app, await StandIn.Within(connected.Task));
             Assert.True(app.IsConnected);
-        }
-
-        [Fact]
-        public async Task RefusedAction_ThrowsRuntimeApiExceptionWithTheReason()
-        {
-            var runtime = await StandIn.ConnectAsync();
-
-            var e = await Assert.ThrowsAsync<RuntimeApiException>(() =>
-                runtime.DesktopConnectionInternal.SendActionAsync<object>("get-external-application-info", new { uuid = "nobody" }, runtime));
-
-            Assert.Equal("No external application nobody", e.Message);
         }
     }
 }

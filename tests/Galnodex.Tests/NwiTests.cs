@@ -31,6 +31,7 @@ namespace Galnodex.Tests
             public IntPtr MainWindowHandle { get; set; }
             public IProcessModule MainModule => null;
             public string ProcessName { get; set; }
+            public WindowBounds Bounds { get; set; }
             public CommandLineArgs Args { get; set; } = new CommandLineArgs { ImagePath = "", Arguments = "" };
             public CommandLineArgs GetCommandArgs() => Args;
             public DateTime StartTime => DateTime.Now;
@@ -64,11 +65,11 @@ namespace Galnodex.Tests
             public readonly List<string> Calls = new List<string>();
             public int ShowWindowError;
 
-            public ApiResponse<WindowBounds> GetWindowBounds(IProcess process) => throw new NotSupportedException();
+            public ApiResponse<WindowBounds> GetWindowBounds(IProcess process) => new ApiResponse<WindowBounds> { Value = ((FakeProcess)process).Bounds };
             public ApiResponse<bool> IsWindowAlwaysOnTop(IProcess process) => throw new NotSupportedException();
             public ApiResponse<bool> IsApplicationFocused(IProcess process) => throw new NotSupportedException();
             public ApiResponse<bool> IsProcessWindowVisible(IProcess process) => throw new NotSupportedException();
-            public ApiResponse<bool> CheckApplicationState(IProcess process, IWin32.ApplicationWindowState stateToCheck) => throw new NotSupportedException();
+            public ApiResponse<bool> CheckApplicationState(IProcess process, IWin32.ApplicationWindowState stateToCheck) => ApiResponse<bool>.False;
 
             public int SetWindowState(RestoreItem item)
             {
@@ -216,8 +217,6 @@ namespace Galnodex.Tests
         {
             var layout = new FakeLayout { Current = Monitors(0) };
             var rescuer = new StackedWindowRescuerImpl(true, layout, new FakeLogger());
-            int changes = 0;
-            rescuer.DisplayConfigurationChanged += (s, e) => changes++;
             var items = new[] { Item(2000), Item(100), Item(3000) };
 
             await rescuer.RescueIfRequired(items, Monitors(0, 1920));
@@ -226,8 +225,25 @@ namespace Galnodex.Tests
             var unchanged = Item(2000);
             await rescuer.RescueIfRequired(new[] { unchanged }, Monitors(0));
             Assert.Equal(2000, unchanged.ApplicationMetadata.Bounds.Value.X);
-            layout.Change();
-            Assert.Equal(1, changes);
+        }
+
+        [Fact]
+        public void DisplayChange_MovesOpenWindowsOnNoMonitorOntoThePrimary_OnlyWithTheRescueFlag()
+        {
+            foreach (bool rescueOnDisplayChange in new[] { true, false })
+            {
+                var processes = new FakeProcesses();
+                processes.Running.Add(new FakeProcess { ProcessName = "notepad", MainWindowHandle = (IntPtr)0x10, Bounds = new WindowBounds { X = 2000, Y = 20, Width = 300, Height = 200 } });
+                processes.Running.Add(new FakeProcess { ProcessName = "notepad", MainWindowHandle = (IntPtr)0x11, Bounds = new WindowBounds { X = 100, Y = 20, Width = 300, Height = 200 } });
+                var win32 = new FakeWin32();
+                var layout = new FakeLayout { Current = Monitors(0) };
+                new NativeSnapshotManager(new FakeLogger(), processes, win32, new ItemRestorer(win32),
+                    new StackedWindowRescuerImpl(rescueOnDisplayChange, layout, new FakeLogger()), new List<ApplicationConfiguration> { new ApplicationConfiguration { Name = "notepad.exe" } });
+
+                layout.Change();
+
+                Assert.Equal(rescueOnDisplayChange ? new[] { "state 10 min=False", "begin 1", "defer 10 after 0 at 0,0 300x200 flags 10", "end 101" } : new string[0], win32.Calls);
+            }
         }
 
         [Fact]

@@ -59,16 +59,29 @@ namespace Galnodex.Tests
         }
 
         [Fact]
-        public async Task StartPlatform_FromManifestFile_FillsPlatformWindows()
+        public async Task StartPlatform_FromManifestFileWithSeveralWindows_CompletesOnceWithEveryWindow()
         {
             var runtime = await StandIn.ConnectAsync();
-            string uuid = Guid.NewGuid().ToString();
-            string manifest = TempJson(new { platform = new { uuid, name = "manifest platform" }, snapshot = new Snapshot { Windows = new[] { WindowWithViews("m") } } });
+            var started = new List<Tuple<Platform, List<IEnumerable<PlatformView>>>>();
+            for (int i = 0; i < 3; i++)
+            {
+                string uuid = Guid.NewGuid().ToString();
+                var windows = new[] { "m", "n", "o", "p" }.Select(name => WindowWithViews(name)).ToArray();
+                string manifest = TempJson(new { platform = new { uuid, name = "manifest platform" }, snapshot = new Snapshot { Windows = windows } });
 
-            var platform = await StandIn.Within(PlatformService.StartPlatformAsync(manifest, runtime));
+                var platform = await StandIn.Within(PlatformService.StartPlatformAsync(manifest, runtime));
 
-            Assert.Equal(uuid, platform.UUID);
-            Assert.Equal(new[] { "m" }, ViewNames(platform));
+                Assert.Equal(uuid, platform.UUID);
+                Assert.Equal(new[] { "m", "n", "o", "p" }, ViewNames(platform));
+                started.Add(Tuple.Create(platform, platform.PlatformWindows.Values.ToList()));
+            }
+
+            // A later window's layout-ready of a finished start would fill the windows again (and
+            // complete the start a second time): the next starts give it the time to.
+            foreach (var start in started)
+            {
+                Assert.True(start.Item2.SequenceEqual(start.Item1.PlatformWindows.Values));
+            }
         }
 
         [Fact]
@@ -82,6 +95,18 @@ namespace Galnodex.Tests
             Assert.Equal("created", view.Name);
             Assert.Equal(window, await view.GetCurrentWindowAsync());
             Assert.Contains(window, await platform.Application.GetChildWindowsAsync());
+        }
+
+        [Fact]
+        public async Task AttachView_MovesTheViewIntoTheTargetWindow()
+        {
+            var platform = await StartAsync("a");
+            var view = platform.PlatformWindows.Values.Single().Single();
+            var window = await platform.CreateWindowAsync(new PlatformWindowOptions { Layout = Layout() });
+
+            await view.AttachViewAsync(new Identity { UUID = window.Uuid, Name = window.Name });
+
+            Assert.Same(window, await view.GetCurrentWindowAsync());
         }
 
         [Fact]
@@ -140,9 +165,8 @@ namespace Galnodex.Tests
             view.ViewFocused += (s, e) => focused.TrySetResult(e.View);
 
             await view.FocusAsync();
-            await Task.WhenAny(focused.Task, Task.Delay(5000));
 
-            Assert.Equal("a", (await focused.Task).Name);
+            Assert.Equal("a", (await StandIn.Within(focused.Task)).Name);
         }
 
         [Fact]
@@ -162,6 +186,16 @@ namespace Galnodex.Tests
             var columns = (await layout.GetLayoutConfigurationAsync()).Content.Single();
             Assert.Equal("row", columns.Type);
             Assert.All(columns.Content, item => Assert.Equal("stack", item.Type));
+        }
+
+        [Fact]
+        public async Task Layout_RefusedReplace_FaultsTheReturnedTask()
+        {
+            var platform = await StartAsync("a");
+            var window = platform.PlatformWindows.Keys.Single();
+            var layout = new PlatformLayout(new Identity { UUID = window.Uuid, Name = window.Name }, platform);
+
+            await Assert.ThrowsAsync<RuntimeApiException>(() => layout.ReplaceLayoutAsync(null));
         }
 
         [Fact]

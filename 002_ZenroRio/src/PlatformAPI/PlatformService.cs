@@ -1,6 +1,7 @@
 using ZenroRio.Messaging;
 using ZenroRio.PlatformAPI.EventArguments.Window;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace ZenroRio.PlatformAPI
@@ -76,6 +77,7 @@ namespace ZenroRio.PlatformAPI
             ChannelClient channelClient = null;
             Platform platform = null;
             Window mainWindow = null;
+            int tracking = 0;
 
             // This handler is detached first so it runs at most once, even if the event fires
             // again.
@@ -110,11 +112,11 @@ namespace ZenroRio.PlatformAPI
                     await Task.Delay(500).ConfigureAwait(false);
                 }
                 // Filter out the main-screen window event
-                if (platform != null && platform.Application.Uuid != e.Window.Name)
+                if (platform != null && platform.Application.Uuid != e.Window.Name && Interlocked.Exchange(ref tracking, 1) == 0)
                 {
                     mainWindow = e.Window;
-                    // The layout handler is attached before this handler detaches, so only one
-                    // main window is ever tracked.
+                    // Each window created before the platform existed has its own loop; only the
+                    // first to get here is tracked, so only one main window ever gets the layout handler.
                     mainWindow.PlatformLayoutReady += platformLayoutReady;
                     application.WindowCreated -= windowCreated;
                 }

@@ -56,11 +56,13 @@ namespace ZenroRio.PortDiscovery
             // access to the pipe.
             PipeSecurity pipeSecurity = new PipeSecurity();
             // Elsewhere there are no Windows accounts: the pipe gets no access rule.
-            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
-            pipeSecurity.AddAccessRule(new PipeAccessRule(WindowsIdentity.GetCurrent().Name, PipeAccessRights.ReadData | PipeAccessRights.WriteData |
-                PipeAccessRights.ReadAttributes | PipeAccessRights.WriteAttributes |
-                PipeAccessRights.ReadExtendedAttributes | PipeAccessRights.WriteExtendedAttributes |
-                PipeAccessRights.ReadPermissions | PipeAccessRights.Synchronize, AccessControlType.Allow));
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) {
+                string principalName = WindowsIdentity.GetCurrent().Name;
+                pipeSecurity.AddAccessRule(new PipeAccessRule(principalName, PipeAccessRights.ReadData | PipeAccessRights.WriteData |
+                    PipeAccessRights.ReadAttributes | PipeAccessRights.WriteAttributes |
+                    PipeAccessRights.ReadExtendedAttributes | PipeAccessRights.WriteExtendedAttributes |
+                    PipeAccessRights.ReadPermissions | PipeAccessRights.Synchronize, AccessControlType.Allow));
+            }
 
             //Use the custom NamedPipeServerStream wrapper to allow us to explicitly set the pipe security
             NamedPipeServerStream pipeServer = ZenroRio.PortDiscovery.NamedPipeNative.CreateNamedPipe(String.Format("chrome.{0}", _namedPipeName), pipeSecurity);

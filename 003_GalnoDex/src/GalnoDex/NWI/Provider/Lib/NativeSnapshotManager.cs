@@ -29,9 +29,21 @@ namespace GalnoDex.NWI.Provider.Lib
             this.itemRestorer = itemRestorer;
             this.rescuer = rescuer;
             this.allowList = allowList;
+            this.rescuer.DisplayConfigurationChanged += OnDisplayConfigurationChanged;
         }
 
         public NativeSnapshotConfiguration GetNativeSnapshot()
+        {
+            var applications = CaptureApplications();
+            applications.AssignZOrder();
+            return new NativeSnapshotConfiguration
+            {
+                Applications = applications,
+                MonitorInfo = ScreenLayoutMonitorImpl.ReadDisplays()
+            };
+        }
+
+        private List<ApplicationMetadata> CaptureApplications()
         {
             var applications = new List<ApplicationMetadata>();
             foreach (var configuration in allowList)
@@ -53,13 +65,20 @@ namespace GalnoDex.NWI.Provider.Lib
                     });
                 }
             }
+            return applications;
+        }
 
-            applications.AssignZOrder();
-            return new NativeSnapshotConfiguration
-            {
-                Applications = applications,
-                MonitorInfo = ScreenLayoutMonitorImpl.ReadDisplays()
-            };
+        /// <summary>
+        /// Moves the open allow-listed windows that lie on no monitor after a display change onto the
+        /// primary monitor, by the rescue and restore of a snapshot restore; the others stay untouched.
+        /// </summary>
+        private async void OnDisplayConfigurationChanged(object sender, EventArgs e)
+        {
+            var items = CaptureApplications().Select(x => new RestoreItem { ApplicationMetadata = x, Process = x.Process.Value }).ToList();
+            var bounds = items.ToDictionary(x => x, x => x.ApplicationMetadata.Bounds);
+            // No snapshot layout to compare with, so every window is checked against the current monitors.
+            var rescued = await rescuer.RescueIfRequired(items, null).ConfigureAwait(false);
+            itemRestorer.RestoreApplications(rescued.Where(x => x.ApplicationMetadata.Bounds != bounds[x]).ToList());
         }
 
         /// <summary>
