@@ -253,6 +253,10 @@ namespace Galnodex.WPF
         {
             Reset();
             ((WinForm.EmbeddedView)embeddedView).Close();
+            if (_osrWindow.IsValueCreated)
+            {
+                _osrWindow.Value.Close();
+            }
         }
 
         [Obsolete("This property has been deprecated. Please use the Ready event instead.")]
@@ -366,6 +370,10 @@ namespace Galnodex.WPF
                 {
                     _moveMonitor.Dispose();
                     embeddedViewHost.Dispose();
+                    if (_osrWindow.IsValueCreated)
+                    {
+                        _osrWindow.Value.Close();
+                    }
                 }
 
                 disposedValue = true;

@@ -194,7 +194,8 @@ namespace Galnodex.WPF
             };
 
             // Wraps the same back buffer, so the WinForm view's background shows the latest
-            // snapshot without a copy.
+            // snapshot without a copy. The bitmap over the previous buffer is released first.
+            _embeddedViewWinForm.BackgroundImage?.Dispose();
             _embeddedViewWinForm.BackgroundImage = new Bitmap(
                 _osrWritableBmp.PixelWidth,
                 _osrWritableBmp.PixelHeight,

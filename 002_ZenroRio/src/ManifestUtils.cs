@@ -17,12 +17,12 @@ namespace ZenroRio
                 return path;
             }
 
-            bool pathIsRelativeUri = Uri.IsWellFormedUriString(path, UriKind.Relative);
+            bool pathIsRelativeUri = !Uri.TryCreate(path, UriKind.Absolute, out _);
             bool pathIsRooted = System.IO.Path.IsPathRooted(path);
 
             string fullPath = path;
-            // Only a relative, unrooted path is resolved against the process working directory, so
-            // the result depends on where the process was started.
+            // Only a path that is neither an absolute URI nor rooted is resolved against the process
+            // working directory, so the result depends on where the process was started.
             if (pathIsRelativeUri && !pathIsRooted)
             {
                 fullPath = System.IO.Path.Combine(Environment.CurrentDirectory, path);

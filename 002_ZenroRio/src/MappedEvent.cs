@@ -130,9 +130,12 @@ namespace ZenroRio
         {
             if (!disposedValue)
             {
-                // The server-side callback is released before the local state is cleared.
-                // UnsubscribeIfNeeded only acts when no handlers remain.
-                this.UnsubscribeIfNeeded();
+                // The server-side callback is released before the local state is cleared, even
+                // while handlers remain.
+                if (_subscribed)
+                {
+                    this.Unsubscribe();
+                }
                 _subscribed = false;
                 _eventHandlers = null;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using Newtonsoft.Json;
@@ -16,7 +17,7 @@ namespace ZenroRio
         /// per type.
         /// </summary>
         private static readonly object propertiesLock = new object();
-        private static IDictionary<string, IDictionary<string, PropertyInfo>> classProperties = new Dictionary<string, IDictionary<string, PropertyInfo>>();
+        private static IDictionary<string, IDictionary<string, PropertyInfo>> classProperties = new ConcurrentDictionary<string, IDictionary<string, PropertyInfo>>();
         /// <summary>
         /// Unknown JSON keys, and names set through SetProperty that have no matching property, go
         /// here and are written back as top-level fields.
@@ -44,7 +45,7 @@ namespace ZenroRio
             string typeName = optsObj.GetType().ToString();
 
             // The check is repeated inside the lock so only one thread builds a type's map. The
-            // read outside the lock happens without synchronization.
+            // read outside the lock is safe because the cache is a concurrent dictionary.
             if (!classProperties.ContainsKey(typeName))
             {
                 lock (propertiesLock)
@@ -52,9 +53,6 @@ namespace ZenroRio
                     if (!classProperties.ContainsKey(typeName))
                     {
                         IDictionary<string, PropertyInfo> properties = new Dictionary<string, PropertyInfo>();
-                        // The dictionary is added to the cache before it is filled, so another
-                        // thread that skips the lock can see a partial map.
-                        classProperties.Add(typeName, properties);
                         // Only public properties are mapped, so private JSON-mapped properties
                         // fall through to AdditionalProperties.
                         foreach (PropertyInfo prop in myType.GetProperties())
@@ -71,6 +69,9 @@ namespace ZenroRio
                                 }
                             }
                         }
+                        // The map is cached only once it is full, so a thread that skips the lock
+                        // never sees a partial one.
+                        classProperties.Add(typeName, properties);
                     }
                 }
             }

@@ -13,10 +13,10 @@ namespace ZenroRio
         [JsonProperty("left")]
         public int Left { get; set; }
 
-        [JsonProperty("Right")]
+        [JsonProperty("right")]
         public int Right { get; set; }
 
-        [JsonProperty("Top")]
+        [JsonProperty("top")]
         public int Top { get; set; }
     }
 }

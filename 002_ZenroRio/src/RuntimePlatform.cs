@@ -39,12 +39,12 @@ namespace ZenroRio
 
         /// <summary>
         /// Creates the platform a manifest (path or URL) describes and passes its application to
-        /// <paramref name="callback"/>.
+        /// <paramref name="callback"/>, or the runtime's refusal to <paramref name="errorCallback"/>.
         /// </summary>
-        internal void CreatePlatformFromManifest(string manifestUrl, Action<Application> callback)
+        internal void CreatePlatformFromManifest(string manifestUrl, Action<Application> callback, AckCallback errorCallback)
         {
             DesktopConnectionInternal.sendAction("create-application-from-manifest", new JObject { { "manifestUrl", manifestUrl } },
-                ack => callback(WrapApplication((string)ack.getData()["uuid"])), null, this);
+                ack => callback(WrapApplication((string)ack.getData()["uuid"])), errorCallback, this);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace RuntimeStandIn
             options["target"] = window.Identity;
             view.Load((string)options["url"] ?? "about:blank");
             Entities.Views.Add(view);
-            Entities.Emit(EventOf(view, "view-created"), false);
+            Entities.Emit(EventOf(view, "created"), false);
             return view;
         }
 

@@ -44,6 +44,7 @@ namespace Galnodex.Tests
         {
             public readonly List<FakeProcess> Running = new List<FakeProcess>();
             public readonly List<string> Started = new List<string>();
+            public IntPtr StartedWindow = (IntPtr)0x99;
 
             public IProcess[] GetProcessesByName(string name) => Running.Where(x => x.ProcessName == name).ToArray<IProcess>();
 
@@ -54,7 +55,7 @@ namespace Galnodex.Tests
                 {
                     throw new Win32Exception(2);
                 }
-                var process = new FakeProcess { ProcessName = System.IO.Path.GetFileNameWithoutExtension(path), MainWindowHandle = (IntPtr)0x99, MainWindowTitle = "started" };
+                var process = new FakeProcess { ProcessName = System.IO.Path.GetFileNameWithoutExtension(path), MainWindowHandle = StartedWindow, MainWindowTitle = "started" };
                 Running.Add(process);
                 return process;
             }
@@ -144,9 +145,10 @@ namespace Galnodex.Tests
         }
 
         [Fact]
-        public void LauncherFactory_DelaysExcelAndTableau_AndLaunchersReportAMissingProgram()
+        public void LauncherFactory_DelaysExcelAndTableau_AndLaunchersReportAMissingProgramOrWindow()
         {
-            ApplicationLauncherFactory.Initialise(new FakeProcesses());
+            var processes = new FakeProcesses { StartedWindow = IntPtr.Zero };
+            ApplicationLauncherFactory.Initialise(processes);
 
             Assert.IsType<DelayedApplicationLauncher>(ApplicationLauncherFactory.GetApplicationLauncher("excel.exe"));
             Assert.IsType<DelayedApplicationLauncher>(ApplicationLauncherFactory.GetApplicationLauncher("Tableau.EXE"));
@@ -157,6 +159,16 @@ namespace Galnodex.Tests
                 Assert.Null(response.Value);
                 Assert.Equal($@"D:\gone\{image} does not exist.", response.Message);
             }
+
+            // Excel's window never gets the snapshot's title, notepad's process never gets a main window.
+            ApplicationLauncherFactory.WindowTimeout = TimeSpan.FromMilliseconds(300);
+            foreach (var image in new[] { "excel.exe", "notepad.exe" })
+            {
+                var response = ApplicationLauncherFactory.GetApplicationLauncher(image).Launch(Metadata(image, "1", "Book1", 0, @"C:\apps\" + image));
+                Assert.Null(response.Value);
+                Assert.IsType<TimeoutException>(response.Exception);
+            }
+            ApplicationLauncherFactory.WindowTimeout = TimeSpan.FromSeconds(60);
         }
 
         [Fact]

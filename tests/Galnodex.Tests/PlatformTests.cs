@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using ZenroRio;
 using ZenroRio.PlatformAPI;
+using ZenroRio.PlatformAPI.EventArguments.View;
 using ZenroRio.PlatformAPI.Layout;
 using ZenroRio.PlatformAPI.View;
 
@@ -59,6 +60,18 @@ namespace Galnodex.Tests
         }
 
         [Fact]
+        public async Task StartPlatform_RefusedByTheRuntime_FaultsTheTask()
+        {
+            var platform = await StartAsync("a");
+            var taken = new PlatformOptions("platform", platform.UUID, null) { Snapshot = new Snapshot { Windows = new[] { WindowWithViews("b") } } };
+
+#pragma warning disable CS0618
+            await Assert.ThrowsAsync<RuntimeApiException>(() => StandIn.Within(PlatformService.StartPlatformAsync(taken, platform.Application.Runtime)));
+#pragma warning restore CS0618
+            await Assert.ThrowsAsync<RuntimeApiException>(() => StandIn.Within(PlatformService.StartPlatformAsync(Path.Combine(Path.GetTempPath(), "no-such-manifest.json"), platform.Application.Runtime)));
+        }
+
+        [Fact]
         public async Task StartPlatform_FromManifestFileWithSeveralWindows_CompletesOnceWithEveryWindow()
         {
             var runtime = await StandIn.ConnectAsync();
@@ -89,12 +102,16 @@ namespace Galnodex.Tests
         {
             var platform = await StartAsync("a");
 
-            var window = await platform.CreateWindowAsync(new PlatformWindowOptions());
+            var window = await platform.CreateWindowAsync(new PlatformWindowOptions { IconPath = @"icons\app icon.png" });
+            var created = new TaskCompletionSource<bool>();
+            new PlatformView(platform.Application.Runtime, new Identity { UUID = platform.UUID, Name = "created" }).ViewCreated += (s, e) => created.TrySetResult(true);
             var view = await platform.CreateViewAsync(new ViewCreationOptions { Name = "created", Url = "https://example.test/created" }, new Identity { UUID = window.Uuid, Name = window.Name });
 
             Assert.Equal("created", view.Name);
             Assert.Equal(window, await view.GetCurrentWindowAsync());
             Assert.Contains(window, await platform.Application.GetChildWindowsAsync());
+            Assert.True(await StandIn.Within(created.Task));
+            await Assert.ThrowsAsync<NullReferenceException>(() => StandIn.Within(view.CreateViewAsync(null)));
         }
 
         [Fact]
@@ -118,6 +135,8 @@ namespace Galnodex.Tests
 
             await platform.ApplySnapshotAsync(snapshot);
             Assert.Single(platform.PlatformWindows);
+            await platform.ApplySnapshotAsync(snapshot, new ApplySnapshotOptions());
+            Assert.Single(platform.PlatformWindows);
 
             string file = TempJson(new Snapshot { Windows = new[] { WindowWithViews("x"), WindowWithViews("y") } });
             await platform.ApplySnapshotAsync(new Uri(file).AbsoluteUri);
@@ -132,6 +151,7 @@ namespace Galnodex.Tests
             var platform = await StartAsync("a");
 
             await Assert.ThrowsAsync<ArgumentException>(() => platform.ApplySnapshotAsync(new Snapshot { Windows = new PlatformWindowOptions[0] }));
+            await Assert.ThrowsAsync<ArgumentException>(() => platform.ApplySnapshotAsync(TempJson(new Snapshot { Windows = new PlatformWindowOptions[0] })));
         }
 
         [Fact]
@@ -163,10 +183,19 @@ namespace Galnodex.Tests
             var view = platform.PlatformWindows.Values.Single().Single();
             var focused = new TaskCompletionSource<PlatformView>();
             view.ViewFocused += (s, e) => focused.TrySetResult(e.View);
+            var raw = new TaskCompletionSource<JObject>();
+            platform.Application.Runtime.DesktopConnectionInternal.AddMappedEventCallback("view", view.Uuid, view.Name, "focused", json => raw.TrySetResult(json));
 
             await view.FocusAsync();
 
             Assert.Equal("a", (await StandIn.Within(focused.Task)).Name);
+
+            // The same event's payload, as a download past 2 GiB, read as MappedEvent reads it.
+            var payload = await StandIn.Within(raw.Task);
+            payload["type"] = "file-download-progress";
+            payload["totalBytes"] = 5000000000L;
+            payload["downloadBytes"] = 3000000000L;
+            Assert.Equal(3000000000L, payload.ToObject<ViewFileDownloadProgressEventArgs>().DownloadedBytes);
         }
 
         [Fact]
@@ -177,6 +206,8 @@ namespace Galnodex.Tests
             var layout = new PlatformLayout(new Identity { UUID = window.Uuid, Name = window.Name }, platform);
             Assert.Equal("stack", (await layout.GetLayoutConfigurationAsync()).Content.Single().Type);
 
+            var settings = JObject.FromObject(new Settings());
+            Assert.True((bool)settings["showMaximiseIcon"] && (bool)settings["blockedPopoutsThrowError"]);
             await layout.ReplaceLayoutAsync(Layout("a", "b"));
             var replaced = await layout.GetLayoutConfigurationAsync();
             Assert.Equal(2, replaced.Content.Single().Content.Count);

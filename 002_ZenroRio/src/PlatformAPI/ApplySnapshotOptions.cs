@@ -12,6 +12,6 @@ namespace ZenroRio.PlatformAPI
         /// <summary>
         /// Whether to close existing windows that are open when changing layouts. Keep in mind that windows that have an autoshow value of false will remain open. Defaults to true.
         /// </summary>
-        public bool CloseExistingWindows { get; set; }
+        public bool CloseExistingWindows { get; set; } = true;
     }
 }

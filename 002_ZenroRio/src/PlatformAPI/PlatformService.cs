@@ -33,10 +33,21 @@ namespace ZenroRio.PlatformAPI
             }
 
             // The continuation runs only once creation has finished. Initialization then uses the
-            // created application.
+            // created application; a failed or cancelled creation ends the returned task the same way.
             runtimeInstance.CreatePlatformAsync(platformOptions).ContinueWith(application =>
             {
-                initPlatform(runtimeInstance, application.Result, tcs);
+                if (application.IsCanceled)
+                {
+                    tcs.SetCanceled();
+                }
+                else if (application.IsFaulted)
+                {
+                    tcs.SetException(application.Exception.InnerExceptions);
+                }
+                else
+                {
+                    initPlatform(runtimeInstance, application.Result, tcs);
+                }
             });
 
             return tcs.Task;
@@ -57,7 +68,7 @@ namespace ZenroRio.PlatformAPI
             runtimeInstance.CreatePlatformFromManifest(manifestUrl, application =>
             {
                 initPlatform(runtimeInstance, application, tcs);
-            });
+            }, nack => tcs.SetException(new RuntimeApiException(nack)));
 
             return tcs.Task;
         }

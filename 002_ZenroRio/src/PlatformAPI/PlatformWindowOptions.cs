@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Dynamic;
+using System.Linq;
 
 namespace ZenroRio.PlatformAPI
 {
@@ -419,8 +420,9 @@ namespace ZenroRio.PlatformAPI
         [JsonIgnore]
         public string PreloadScript
         {
-            // This reads only the first entry. Any later scripts are ignored by this property.
-            get => PreloadScripts?[0]?.Url;
+            // This reads only the first entry, or null when there is none. Any later scripts are
+            // ignored by this property.
+            get => PreloadScripts?.FirstOrDefault()?.Url;
             // Setting it replaces the whole list with one script, or sets the list to null when
             // the value is null.
             set => PreloadScripts = value == null ? null : new List<PreloadScript> { new PreloadScript(value, false) };

@@ -49,7 +49,7 @@ namespace ZenroRio.PlatformAPI
         /// <summary>
         /// Prevents popouts from being blocked until a user interaction occurs. Defaults to true
         /// </summary>
-        public bool? BlockedPopoutsThowError { get; set; } = true;
+        public bool? BlockedPopoutsThrowError { get; set; } = true;
 
         /// <summary>
         /// Flag to ensure that all popups are closed when the unload event fires. Because we automatically call window.close on every popup when initiating the return of the popup and the subsequent window.close, setting this to false can result in an endless loop. 
@@ -60,6 +60,6 @@ namespace ZenroRio.PlatformAPI
         /// <summary>
         /// Will add a maximize tab to the tab element in the DOM which, when clicked, will allow you to expend that particular component to occupy the entire window.
         /// </summary>
-        public bool? showMaximiseIconshowPopoutIcon { get; set; } = true;
+        public bool? showMaximiseIcon { get; set; } = true;
     }
 }

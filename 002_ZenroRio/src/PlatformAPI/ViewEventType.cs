@@ -18,7 +18,7 @@ namespace ZenroRio.PlatformAPI
         /// <summary>
         /// View created
         /// </summary>
-        [EnumMember(Value = "view-created")]
+        [EnumMember(Value = "created")]
         Created = 1,
         /// <summary>
         /// View destroyed

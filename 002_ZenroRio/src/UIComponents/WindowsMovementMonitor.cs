@@ -15,6 +15,7 @@ namespace ZenroRio.UIComponents
         private static Dictionary<IntPtr, WindowsMovementMonitor> LookupTable = new Dictionary<IntPtr, WindowsMovementMonitor>();
 
         private NativeMethods.SafeWinEventHookHandle _hookHandle;
+        private IntPtr _handle;
         /// <summary>
         /// Kept in a field so the delegate stays reachable while the native hook holds a pointer to
         /// it.
@@ -38,10 +39,12 @@ namespace ZenroRio.UIComponents
 
             uint threadId = NativeMethods.GetCurrentThreadId();
             // The hook is limited to the calling thread, and that thread must pump messages for
-            // out-of-context callbacks to arrive.
+            // out-of-context callbacks to arrive. It sees every window of the thread, so the
+            // callback keeps only the events of the monitored handle.
+            _handle = handle;
             _hookHandle = new NativeMethods.SafeWinEventHookHandle(
                 NativeMethods.SetWinEventHook(NativeMethods.WinEventType.EVENT_SYSTEM_MOVESIZESTART,
-                        NativeMethods.WinEventType.EVENT_SYSTEM_MOVESIZEEND, handle,
+                        NativeMethods.WinEventType.EVENT_SYSTEM_MOVESIZEEND, IntPtr.Zero,
                         _moveSizeStartEndCallbackDelgate, 0, threadId, NativeMethods.WinEventHookFlags.WINEVENT_OUTOFCONTEXT));
             // The monitor is registered under the raw handle value that Windows later passes to
             // the callback as hWinEventHook.
@@ -50,14 +53,22 @@ namespace ZenroRio.UIComponents
 
         public void StopMonitoring()
         {
+            if (_hookHandle != null)
+            {
+                LookupTable.Remove(_hookHandle.DangerousGetHandle());
+            }
             _hookHandle?.Dispose();
         }
 
         private static void MoveSizeStartEndCallback(IntPtr hWinEventHook, NativeMethods.WinEventType eventType,
             IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime)
         {
-            // The indexer throws if the hook handle was never registered in StartMonitoring.
-            WindowsMovementMonitor monitor = LookupTable[hWinEventHook];
+            // A hook handle that StopMonitoring has already removed gives no monitor.
+            LookupTable.TryGetValue(hWinEventHook, out WindowsMovementMonitor monitor);
+            if (monitor != null && hwnd != monitor._handle)
+            {
+                return;
+            }
 
             switch (eventType)
             {
@@ -84,7 +95,7 @@ namespace ZenroRio.UIComponents
             {
                 if (disposing)
                 {
-                    _hookHandle?.Dispose();
+                    StopMonitoring();
                 }
                 disposedValue = true;
             }

@@ -417,8 +417,8 @@ namespace ZenroRio.PlatformAPI.View
         {
             var viewTsc = new TaskCompletionSource<PlatformView>();
 
-            // The task from Task.Run is not kept. If sendAction throws, or options is null, the
-            // exception stays on that task, and viewTsc never completes.
+            // If sendAction throws, or options is null, the returned task faults with that
+            // exception.
             Task.Run(() =>
             {
                 Connection.sendAction(
@@ -430,7 +430,7 @@ namespace ZenroRio.PlatformAPI.View
                 // view's identity distinct.
                 var api = Wrap(Runtime, Uuid, options.Name);
                 viewTsc.SetResult(api);
-            });
+            }).ContinueWith(run => viewTsc.SetException(run.Exception.InnerExceptions), TaskContinuationOptions.OnlyOnFaulted);
 
             return viewTsc.Task;
         }

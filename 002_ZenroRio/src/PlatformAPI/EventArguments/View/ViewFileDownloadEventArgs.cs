@@ -53,7 +53,7 @@ namespace ZenroRio.PlatformAPI.EventArguments.View
          * @description total bytes of downloaded file
          */
         [JsonProperty(PropertyName = "totalBytes")]
-        public int TotalBytes { get; set; }
+        public long TotalBytes { get; set; }
 
         /**
          * @property startTime 
@@ -93,6 +93,6 @@ namespace ZenroRio.PlatformAPI.EventArguments.View
          * @description bytes currently downloaded
          */
         [JsonProperty(PropertyName = "downloadBytes")]
-        public int DownloadedBytes { get; set; }
+        public long DownloadedBytes { get; set; }
     }
 }

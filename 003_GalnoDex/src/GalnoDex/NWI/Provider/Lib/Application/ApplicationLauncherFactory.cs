@@ -6,6 +6,11 @@ namespace GalnoDex.NWI.Provider.Lib.Application
     {
         private static IProcesses processes;
 
+        /// <summary>
+        /// How long a launcher waits for the started application's window before it reports a failure.
+        /// </summary>
+        internal static TimeSpan WindowTimeout = TimeSpan.FromSeconds(60);
+
         public static void Initialise(IProcesses processes)
         {
             ApplicationLauncherFactory.processes = processes;

@@ -26,8 +26,13 @@ namespace GalnoDex.NWI.Provider.Lib.Application
                 process = processes.Start(imagePath, $"\"{arguments.Trim('"')}\"");
 
                 process.WaitForInputIdle(-1);
+                var deadline = DateTime.UtcNow + ApplicationLauncherFactory.WindowTimeout;
                 while (process.MainWindowHandle == IntPtr.Zero)
                 {
+                    if (DateTime.UtcNow > deadline)
+                    {
+                        throw new TimeoutException($"{imagePath} showed no main window.");
+                    }
                     Thread.Sleep(300);
                 }
             }

@@ -27,10 +27,15 @@ namespace GalnoDex.NWI.Provider.Lib.Application
                 var process = processes.Start(imagePath, $"\"{arguments.Trim('"')}\"");
 
                 var processName = Path.GetFileNameWithoutExtension(imagePath);
+                var deadline = DateTime.UtcNow + ApplicationLauncherFactory.WindowTimeout;
 
                 while ((process = processes.GetProcessesByName(processName)
                            .FirstOrDefault(x => x.MainWindowTitle.Contains(title))) == null)
                 {
+                    if (DateTime.UtcNow > deadline)
+                    {
+                        throw new TimeoutException($"{imagePath} showed no window titled {title}.");
+                    }
                     Thread.Sleep(100);
                 }
 
