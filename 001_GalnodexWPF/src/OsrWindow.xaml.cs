@@ -176,6 +176,17 @@ namespace Galnodex.WPF
             _osrWritableBmp.Unlock();
         }
 
+        /// <summary>
+        /// Once the window is closed, its focus hooks and capture timers are released with it.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            _windowsEventMonitor.Dispose();
+            _osrTimer.Stop();
+            _osrStartTimer.Stop();
+            base.OnClosed(e);
+        }
+
         private void InitializeOsr()
         {
             // Twice the current canvas size, with the minimums applied, leaves room to grow before
