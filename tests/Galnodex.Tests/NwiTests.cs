@@ -161,6 +161,7 @@ namespace Galnodex.Tests
             }
 
             // Excel's window never gets the snapshot's title, notepad's process never gets a main window.
+            var windowTimeout = ApplicationLauncherFactory.WindowTimeout;
             ApplicationLauncherFactory.WindowTimeout = TimeSpan.FromMilliseconds(300);
             foreach (var image in new[] { "excel.exe", "notepad.exe" })
             {
@@ -168,7 +169,7 @@ namespace Galnodex.Tests
                 Assert.Null(response.Value);
                 Assert.IsType<TimeoutException>(response.Exception);
             }
-            ApplicationLauncherFactory.WindowTimeout = TimeSpan.FromSeconds(60);
+            ApplicationLauncherFactory.WindowTimeout = windowTimeout;
         }
 
         [Fact]
