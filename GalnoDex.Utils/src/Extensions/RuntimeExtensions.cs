@@ -1,5 +1,4 @@
-using System;
-using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using GalnoDex.Utils.NativeWindowProviderUtils;
 using ZenroRio;
@@ -8,7 +7,7 @@ namespace GalnoDex.Utils.Extensions
 {
     public static class RuntimeExtensions
     {
-        public static async System.Threading.Tasks.Task<NwipPermissions> GetNativeWindowIntegrationProviderPermissionsAsync(
+        public static async Task<NwipPermissions> GetNativeWindowIntegrationProviderPermissionsAsync(
             this Runtime instance)
         {
             // Sends "get-permissions" with an empty payload and returns only the provider section.
@@ -18,6 +17,5 @@ namespace GalnoDex.Utils.Extensions
                 new JObject(),
                 instance)).NwipPermissions;
         }
-
     }
 }

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
-using ZenroRio;
 
 namespace GalnoDex.Utils.NativeWindowProviderUtils
 {

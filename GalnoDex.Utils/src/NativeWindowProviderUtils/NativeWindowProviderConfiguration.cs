@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Serialization;
-using ZenroRio;
 
 namespace GalnoDex.Utils.NativeWindowProviderUtils
 {
