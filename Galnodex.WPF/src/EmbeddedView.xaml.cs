@@ -224,35 +224,35 @@ namespace Galnodex.WPF
 
         #region IEmbeddedView implementations
 
-        public bool AutoScale { get => ((WinForm.EmbeddedView)embeddedView).AutoScale; set => ((WinForm.EmbeddedView)embeddedView).AutoScale = value; }
+        public bool AutoScale { get => embeddedView.AutoScale; set => embeddedView.AutoScale = value; }
 
-        public bool IsReady => ((WinForm.EmbeddedView)embeddedView).IsReady;
+        public bool IsReady => embeddedView.IsReady;
 
-        public Desktop.Window GalnodexWindow => ((WinForm.EmbeddedView)embeddedView).GalnodexWindow;
+        public Desktop.Window GalnodexWindow => embeddedView.GalnodexWindow;
 
-        public Desktop.Application GalnodexApplication => ((WinForm.EmbeddedView)embeddedView).GalnodexApplication;
+        public Desktop.Application GalnodexApplication => embeddedView.GalnodexApplication;
 
-        public Desktop.Runtime GalnodexRuntime => ((WinForm.EmbeddedView)embeddedView).GalnodexRuntime;
+        public Desktop.Runtime GalnodexRuntime => embeddedView.GalnodexRuntime;
 
         public void Initialize(RuntimeOptions runtimeOptions, ApplicationOptions appOptions)
         {
-            ((WinForm.EmbeddedView)embeddedView).Initialize(runtimeOptions, appOptions);
+            embeddedView.Initialize(runtimeOptions, appOptions);
         }
 
         public void Initialize(RuntimeOptions runtimeOptions, Desktop.Window window)
         {
-            ((WinForm.EmbeddedView)embeddedView).Initialize(runtimeOptions, window);
+            embeddedView.Initialize(runtimeOptions, window);
         }
 
         public void Initialize(RuntimeOptions runtimeOptions, Desktop.Application application, WindowOptions windowOptions)
         {
-            ((WinForm.EmbeddedView)embeddedView).Initialize(runtimeOptions, application, windowOptions);
+            embeddedView.Initialize(runtimeOptions, application, windowOptions);
         }
 
         public void Close()
         {
             Reset();
-            ((WinForm.EmbeddedView)embeddedView).Close();
+            embeddedView.Close();
             if (_osrWindow.IsValueCreated)
             {
                 _osrWindow.Value.Close();
@@ -260,27 +260,27 @@ namespace Galnodex.WPF
         }
 
         [Obsolete("This property has been deprecated. Please use the Ready event instead.")]
-        public EventHandler OnReady { get => ((IEmbeddedView)embeddedView).OnReady; set => ((IEmbeddedView)embeddedView).OnReady = value; }
+        public EventHandler OnReady { get => embeddedView.OnReady; set => embeddedView.OnReady = value; }
         public event EventHandler Ready
         { 
-            add => ((WinForm.EmbeddedView)embeddedView).Ready += value;
-            remove => ((WinForm.EmbeddedView)embeddedView).Ready -= value;
+            add => embeddedView.Ready += value;
+            remove => embeddedView.Ready -= value;
         }
 
         [Obsolete("This property has been deprecated. Please use the ForceClosed event instead.")]
-        public EventHandler OnForcedClosed { get => ((IEmbeddedView)embeddedView).OnForcedClosed; set => ((IEmbeddedView)embeddedView).OnForcedClosed = value; }
+        public EventHandler OnForcedClosed { get => embeddedView.OnForcedClosed; set => embeddedView.OnForcedClosed = value; }
         public event EventHandler ForceClosed
         {
-            add => ((WinForm.EmbeddedView)embeddedView).ForceClosed += value;
-            remove => ((WinForm.EmbeddedView)embeddedView).ForceClosed -= value;
+            add => embeddedView.ForceClosed += value;
+            remove => embeddedView.ForceClosed -= value;
         }
 
         [Obsolete("This property has been deprecated. Please use the NavigationRejected event instead.")]
-        public EventHandler OnNavigationRejected { get => ((IEmbeddedView)embeddedView).OnNavigationRejected; set => ((IEmbeddedView)embeddedView).OnNavigationRejected = value; }
+        public EventHandler OnNavigationRejected { get => embeddedView.OnNavigationRejected; set => embeddedView.OnNavigationRejected = value; }
         public event EventHandler<WindowNavigationRejectedEventArgs> NavigationRejected
         {
-            add => ((WinForm.EmbeddedView)embeddedView).NavigationRejected += value;
-            remove => ((WinForm.EmbeddedView)embeddedView).NavigationRejected -= value;
+            add => embeddedView.NavigationRejected += value;
+            remove => embeddedView.NavigationRejected -= value;
         }
         #endregion
 
