@@ -142,7 +142,7 @@ namespace Galnodex.WPF
                 InitializeOsr();
             }
 
-            IntPtr hDest = _embeddedViewWinForm.GalnodexWindow.Handle;
+            IntPtr hWnd = _embeddedViewWinForm.GalnodexWindow.Handle;
             System.Windows.Size renderSize = _embeddedViewCanvas.RenderSize;
 
             int width = Math.Min((int)renderSize.Width, _osrWritableBmp.PixelWidth);
@@ -156,7 +156,7 @@ namespace Galnodex.WPF
             {
                 using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
-                    IntPtr hSrc = ZenroRio.NativeMethods.GetDC(hDest);
+                    IntPtr hSrc = ZenroRio.NativeMethods.GetDC(hWnd);
                     IntPtr hDC = graphics.GetHdc();
 
                     // Width and height are already clamped to the bitmap size, so the copy stays
@@ -166,7 +166,7 @@ namespace Galnodex.WPF
                     // Each handle is released to the call that produced it: the HDC to the
                     // Graphics, and the window DC through ReleaseDC.
                     graphics.ReleaseHdc(hDC);
-                    ZenroRio.NativeMethods.ReleaseDC(hDest, hSrc);
+                    ZenroRio.NativeMethods.ReleaseDC(hWnd, hSrc);
                 }
             }
 
