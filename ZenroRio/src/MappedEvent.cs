@@ -5,13 +5,11 @@ namespace ZenroRio
 {
     internal class MappedEvent<TEventArgs> : IDisposable where TEventArgs : EventArgs
     {
-        #region content
         // Set to true when we've sent a subscribe request.
         private bool _subscribed;
 
         // Any callbacks that have been registered for this event.
         private EventHandler<TEventArgs> _eventHandlers;
-        #endregion content
 
         /// <summary>
         /// The constructor hooks the runtime's Connected and Disconnected events. These hooks keep
