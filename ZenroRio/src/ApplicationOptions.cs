@@ -85,22 +85,22 @@ namespace ZenroRio
         /// The url to use for the icon in the task tray. If one is not set, then the
         /// favicon of the homepage will be used.
         /// </summary>
-        [JsonProperty(PropertyName = "applicationIcon"), DefaultValue(null)]
+        [JsonProperty(PropertyName = "applicationIcon"), DefaultValue(Default.ApplicationIcon)]
         public string ApplicationIcon { get; set; }
 
         /// <summary>
         /// WindowOptions of the main startup screen.  This is the main window that
         /// will be shown when the application starts up.
         /// </summary>
-        [JsonProperty(PropertyName = "mainWindowOptions"), DefaultValue(null)]
+        [JsonProperty(PropertyName = "mainWindowOptions"), DefaultValue(Default.MainWindowOptions)]
         public WindowOptions MainWindowOptions { get; set; }
 
         /// <summary>
         /// Defaults to true in both the initializer and the attribute, so an unset value matches
         /// the declared default.
         /// </summary>
-        [JsonProperty(PropertyName = "nonPersistent"), DefaultValue(true)]
-        public bool NonPersistent { get; set; } = true;
+        [JsonProperty(PropertyName = "nonPersistent"), DefaultValue(Default.NonPersistent)]
+        public bool NonPersistent { get; set; } = Default.NonPersistent;
 
         /// <summary>
         /// The window label to use for the frame that connects to a parent.
@@ -117,7 +117,7 @@ namespace ZenroRio
         /// <summary>
         /// Rules that describe content restrictions and navigation behavior.
         /// </summary>
-        [JsonProperty(PropertyName = "contentNavigation"), DefaultValue(null)]
+        [JsonProperty(PropertyName = "contentNavigation"), DefaultValue(Default.ContentNavigationRules)]
         public ContentNavigation ContentNavigationRules { get; set; }
 
         /// <summary>

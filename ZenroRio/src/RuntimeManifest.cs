@@ -26,7 +26,7 @@ namespace ZenroRio
         /// Private bridge property. Json.NET reads and writes "arguments" through it so the realm
         /// flag can be split off and rebuilt. A null result is omitted from the output.
         /// </summary>
-        [JsonProperty(PropertyName = "arguments", NullValueHandling = NullValueHandling.Ignore), DefaultValue(null)]
+        [JsonProperty(PropertyName = "arguments", NullValueHandling = NullValueHandling.Ignore), DefaultValue(Default.ArgumentsInternal)]
         private string ArgumentsInternal {
             get
             {
@@ -41,10 +41,10 @@ namespace ZenroRio
         [JsonProperty(PropertyName = "version", NullValueHandling = NullValueHandling.Ignore)]
         public string Version { get; set; }
 
-        [JsonProperty(PropertyName = "fallbackVersion", NullValueHandling = NullValueHandling.Ignore), DefaultValue(null)]
+        [JsonProperty(PropertyName = "fallbackVersion", NullValueHandling = NullValueHandling.Ignore), DefaultValue(Default.FallbackVersion)]
         public string FallbackVersion { get; set; }
 
-        [JsonProperty(PropertyName = "forceLatest"), DefaultValue(false)]
+        [JsonProperty(PropertyName = "forceLatest"), DefaultValue(Default.ForceLatest)]
         public bool ForceLatest { get; set; }
 
         private void ExtractArguments(string value)
