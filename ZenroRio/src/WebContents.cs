@@ -28,11 +28,9 @@ namespace ZenroRio
         /// <returns>The result of evaluating the given code</returns>
         public Task<object > ExecuteJavascriptAsync(String jsCode)
         {
-            // This local shadows the identity field, so the field's UUID and Name are reached
-            // through this.identity. The payload carries windowUUID, windowName and the script
-            // text.
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, javascript = jsCode };
-            return this.connection.SendActionAsync<object >("execute-javascript-in-window", identity, this);
+            // The payload carries windowUUID, windowName and the script text.
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, javascript = jsCode };
+            return this.connection.SendActionAsync<object >("execute-javascript-in-window", payload, this);
         }
 
         /// <summary>
@@ -55,8 +53,8 @@ namespace ZenroRio
         /// </returns>
         public Task NavigateAsync(String url)
         {
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, url = url };
-            return this.connection.SendActionAsync<Task>("navigate-window", identity, this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, url = url };
+            return this.connection.SendActionAsync<Task>("navigate-window", payload, this);
         }
 
         /// <summary>
@@ -92,8 +90,8 @@ namespace ZenroRio
         public Task ReloadAsync(bool ignoreCache = false)
         {
             // ignoreCache is always present in the payload and is false when the caller omits it.
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, ignoreCache = ignoreCache };
-            return this.connection.SendActionAsync<Task>("reload-window", identity, this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, ignoreCache = ignoreCache };
+            return this.connection.SendActionAsync<Task>("reload-window", payload, this);
         }
 
         /// <summary>
@@ -106,8 +104,8 @@ namespace ZenroRio
         public Task PrintAsync(PrintOptions options)
         {
            
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, printOptions = options };
-            return this.connection.SendActionAsync<Task>("print", identity, this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, printOptions = options };
+            return this.connection.SendActionAsync<Task>("print", payload, this);
         }
 
         /// <summary>
@@ -121,8 +119,8 @@ namespace ZenroRio
         public Task FindInPageAsync(String searchTerm, FindInPageOptions options = null)
         {
             // options defaults to null and is passed through unchanged alongside the search term.
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, searchTerm = searchTerm, options = options };
-            return this.connection.SendActionAsync<Task>("find-in-page", identity, this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, searchTerm = searchTerm, options = options };
+            return this.connection.SendActionAsync<Task>("find-in-page", payload, this);
         }
 
 
@@ -135,8 +133,8 @@ namespace ZenroRio
         public Task StopFindInPageAsync(String action)
         {
             // The action string goes into the payload verbatim; this method does not check it.
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, action = action };
-            return this.connection.SendActionAsync<Task>("stop-find-in-page", identity,  this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, action = action };
+            return this.connection.SendActionAsync<Task>("stop-find-in-page", payload,  this);
         }
 
         /// <summary>
@@ -147,8 +145,8 @@ namespace ZenroRio
         /// </returns>
         public Task<PrinterInfo> GetPrintersAsync()
         {
-            var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name };
-            return this.connection.SendActionAsync<PrinterInfo>("get-printers", identity, this);
+            var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name };
+            return this.connection.SendActionAsync<PrinterInfo>("get-printers", payload, this);
         }
 
         /// <summary>
@@ -171,10 +169,10 @@ namespace ZenroRio
             return Task.Run(() =>
             {
 
-                var identity = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, emitSynthFocused = emitSynthFocused };
+                var payload = new { windowUUID = this.identity.UUID, windowName = this.identity.Name, emitSynthFocused = emitSynthFocused };
                 // The anonymous payload is turned into a JObject first because sendAction takes
                 // JSON, not an arbitrary object.
-                this.connection.sendAction("focus-window", JObject.FromObject(identity));
+                this.connection.sendAction("focus-window", JObject.FromObject(payload));
             });
         }
 
