@@ -52,8 +52,8 @@ namespace ZenroRio
             // Matches a --security-realm flag with a quoted value or a value of word characters
             // and hyphens, and captures any text before and after it. Only the first occurrence is
             // taken.
-            Regex arregx = new Regex(@"((?<prefix>.*) )?--security-realm=((\""(?<securityRealm>[^\""]*)\"")|(?<securityRealm>[\w-]*))( (?<suffix>.*))?");
-            Match match = arregx.Match(value);
+            Regex argumentsRegex = new Regex(@"((?<prefix>.*) )?--security-realm=((\""(?<securityRealm>[^\""]*)\"")|(?<securityRealm>[\w-]*))( (?<suffix>.*))?");
+            Match match = argumentsRegex.Match(value);
             if (match.Success)
             {
                 this.SecurityRealm = match.Groups["securityRealm"].Value;
