@@ -101,9 +101,9 @@ namespace ZenroRio
             // Sends the uuid and name to the runtime; the ack handler converts the returned data
             // into FrameInfo before calling the callback, and errorCallback goes straight to the
             // connection.
-            Runtime.DesktopConnectionInternal.sendAction("get-frame-info", payload, new AckCallback(frameInformation =>
+            Runtime.DesktopConnectionInternal.sendAction("get-frame-info", payload, new AckCallback(ack =>
             {
-                var data = frameInformation.getData().ToObject<FrameInfo>();
+                var data = ack.getData().ToObject<FrameInfo>();
                 callback(data);
             }), errorCallback, this);
         }
