@@ -25,9 +25,9 @@ namespace GalnoDex.NWI.Provider
         /// The parameter carries the property name. CallerMemberName fills it in when a setter
         /// omits it.
         /// </summary>
-        protected void OnPropertyChanged([CallerMemberName] string tooltipText = null)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(tooltipText));
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
         public ICommand ExitApplicationCommand
         {
