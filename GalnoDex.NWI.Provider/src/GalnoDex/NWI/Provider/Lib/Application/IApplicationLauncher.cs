@@ -2,6 +2,6 @@ namespace GalnoDex.NWI.Provider.Lib.Application
 {
     public interface IApplicationLauncher
     {
-        ApiResponse<ProcessResponse> Launch(ApplicationMetadata applicatioonMetadata);
+        ApiResponse<ProcessResponse> Launch(ApplicationMetadata applicationMetadata);
     }
 }
