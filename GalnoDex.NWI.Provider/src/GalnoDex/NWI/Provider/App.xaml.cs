@@ -89,8 +89,7 @@ namespace GalnoDex.NWI.Provider
                 var layoutMonitor = new ScreenLayoutMonitorImpl(this.runtime.System);
 
                 logger.Log("NWI provider started and connected to runtime version " + runtimeVersion + " successfully");
-                NwipPermissions perm = await this.runtime.GetNativeWindowIntegrationProviderPermissionsAsync(); 
-                this.permissions = perm;
+                this.permissions = await this.runtime.GetNativeWindowIntegrationProviderPermissionsAsync();
                 this.snapshotManager =  new NativeSnapshotManager(
                     this.logger,
                     this.processesImplementation,
