@@ -127,9 +127,8 @@ namespace GalnoDex.NWI.Provider
 
         private void Provider_ClientConnected(object sender, ChannelConnectedEventArgs e)
         {
-            // Each check below throws, so a client gets through only if all of them pass. The cast
-            // to object tests the raw entry for null.
-            if ((object)e.Payload["libVersion"] == null)
+            // Each check below throws, so a client gets through only if all of them pass.
+            if (e.Payload["libVersion"] == null)
             {
                 throw new Exception("Improper payload. Are you using the correct version of the library and provider?");
             }
