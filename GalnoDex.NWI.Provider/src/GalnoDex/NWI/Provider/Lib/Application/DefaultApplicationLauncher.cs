@@ -25,7 +25,7 @@ namespace GalnoDex.NWI.Provider.Lib.Application
             {
                 process = processes.Start(imagePath, $"\"{arguments.Trim('"')}\"");
 
-                process.WaitForInputIdle(-1);
+                process.WaitForInputIdle(Timeout.Infinite);
                 var deadline = DateTime.UtcNow + ApplicationLauncherFactory.WindowTimeout;
                 while (process.MainWindowHandle == IntPtr.Zero)
                 {
