@@ -428,8 +428,7 @@ namespace ZenroRio.PlatformAPI.View
 
                 // The new view takes this view's Uuid, so options.Name is what makes the new
                 // view's identity distinct.
-                var api = Wrap(Runtime, Uuid, options.Name);
-                viewTsc.SetResult(api);
+                viewTsc.SetResult(Wrap(Runtime, Uuid, options.Name));
             }).ContinueWith(run => viewTsc.SetException(run.Exception.InnerExceptions), TaskContinuationOptions.OnlyOnFaulted);
 
             return viewTsc.Task;
@@ -450,9 +449,7 @@ namespace ZenroRio.PlatformAPI.View
             // The reply is the identity of the hosting window, which is then wrapped through its
             // application.
             var identity = await Connection.SendActionAsync<Identity>("get-view-window", message, this).ConfigureAwait(false);
-            // Despite the local name, this is a Window wrapper and not a view.
-            var view = Runtime.WrapApplication(identity.UUID).WrapWindow(identity.Name);
-            return view;
+            return Runtime.WrapApplication(identity.UUID).WrapWindow(identity.Name);
         }
 
         /**
