@@ -98,8 +98,8 @@ namespace ZenroRio.PlatformAPI
             // object is then applied through the Snapshot overload.
             this.Application.Runtime.DesktopConnectionInternal.sendAction(PlatformApiConstants.GetApplicationManifest, payload, ack =>
             {
-                Snapshot jsonPayload = ack.getJsonObject()["data"].ToObject<Snapshot>();
-                tsc.SetResult(ApplySnapshotAsync(jsonPayload, options));
+                Snapshot snapshot = ack.getJsonObject()["data"].ToObject<Snapshot>();
+                tsc.SetResult(ApplySnapshotAsync(snapshot, options));
             },
             nack =>
             {
