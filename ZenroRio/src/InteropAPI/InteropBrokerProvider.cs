@@ -3,7 +3,6 @@ using ZenroRio;
 using ZenroRio.Api.Chromium;
 using ZenroRio.InteropAPI;
 using ZenroRio.Messaging;
-using ZenroRio.InteropAPI;
 using System.Collections.Concurrent;
 
 namespace ZenroRio.InteropAPI
