@@ -66,7 +66,6 @@ namespace ZenroRio.PortDiscovery
 
             //Use the custom NamedPipeServerStream wrapper to allow us to explicitly set the pipe security
             NamedPipeServerStream pipeServer = ZenroRio.PortDiscovery.NamedPipeNative.CreateNamedPipe(String.Format("chrome.{0}", _namedPipeName), pipeSecurity);
-            AuthorizationRuleCollection arc = pipeSecurity.GetAccessRules(true, true, typeof(NTAccount));
 
             Logger.Info(String.Format("Waiting connection on named pipe \"{0}\"", _namedPipeName));
             // The wait is asynchronous and accepts a single connection. The callback runs later on
