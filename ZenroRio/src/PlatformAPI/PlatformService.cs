@@ -12,8 +12,6 @@ namespace ZenroRio.PlatformAPI
     /// </summary>
     public static class PlatformService
     {
-        private static Platform _instance;
-
         /// <summary>
         /// Starts up a platform provider, if one isn't already defined via <paramref name="platformOptions">platformOptions</paramref> 'ProviderUrl'.
         /// </summary>
