@@ -100,14 +100,11 @@ namespace ZenroRio.PlatformAPI.View
         {
             add
             {
-                // This event is keyed by the literal "destroyed" rather than a ViewEventType
-                // member, unlike the other events; a handler only fires if the runtime publishes
-                // under exactly this key.
-                viewEvents.Add("destroyed", value);
+                viewEvents.Add(ViewEventType.Destroyed, value);
             }
             remove
             {
-                viewEvents.Remove("destroyed", value);
+                viewEvents.Remove(ViewEventType.Destroyed, value);
             }
         }
         /**
