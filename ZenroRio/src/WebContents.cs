@@ -39,8 +39,8 @@ namespace ZenroRio
         /// <returns>Gets the zoom factor of the target view.</returns>
         public Task<int> GetZoomLevelAsync()
         {
-            // No local is declared here, so identity is the field itself and is sent as it is, not
-            // in the windowUUID/windowName shape that the other payloads use.
+            // The identity field is sent as it is, not in the windowUUID/windowName shape that the
+            // other payloads use.
             return this.connection.SendActionAsync<int>("get-zoom-level", identity, this);
         }
 
